@@ -1,0 +1,17 @@
+using System;
+
+namespace LanneNor
+{
+    /// <summary>
+    /// Raised as null instead when there is no programme to report.
+    /// </summary>
+    public class CurProgArgs : EventArgs
+        {
+            public CProgram proginfo;
+
+            public void SetInfo(CProgram proginfo)
+            {
+                this.proginfo = proginfo;
+            }
+        }
+}

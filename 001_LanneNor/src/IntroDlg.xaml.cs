@@ -1,0 +1,10 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+namespace LanneNor
+{
+    public partial class IntroDlg : Window
+    {
+    }
+}

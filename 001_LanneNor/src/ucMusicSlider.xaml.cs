@@ -1,0 +1,11 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+namespace LanneNor
+{
+    public partial class ucMusicSlider : UserControl
+    {
+        
+    }
+}

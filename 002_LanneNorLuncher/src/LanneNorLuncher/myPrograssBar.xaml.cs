@@ -1,0 +1,41 @@
+using System;
+using System.Windows;
+using System.Diagnostics;
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+namespace LanneNorLuncher
+{
+    public class App : Application
+    {
+        Window1 UpdateDlg;
+        public App()
+        {
+            UpdateDlg = new Window1();
+            MessageBox.Show("몬스터TV2 기능개선을 위해서 업데이트합니다"); 
+            UpdateDlg.Show();
+        }
+        [System.Diagnostics.DebuggerNonUserCode]
+        public void InitializeComponent()
+        {
+            this.StartupUri = new System.Uri("myPrograssBar.xaml", System.UriKind.Relative);
+        }
+
+        /// <summary>
+        /// Application Entry Point.
+        /// </summary>
+        [System.STAThreadAttribute()]
+        [System.Diagnostics.DebuggerNonUserCode()]
+        public static void Main()
+        {
+
+            
+            App app = new App();
+
+            app.InitializeComponent();
+
+            app.Run();
+
+        }
+    }
+}
