@@ -659,8 +659,7 @@ namespace LanneNor
                     LineParser(ref samitext, readLine.Substring(0, start), sr);
                     // <br> turns into a CRLF inside the same entry rather than starting a new one.
                     samitext.Text += "\r\n";
-                    strFind = readLine;
-                    readLine = strFind.Substring(start + strFind.Length);                    
+                    readLine = readLine.Substring(start + strFind.Length);
                 }
                 else if (readLine.IndexOf("&nbsp;") >= 0)//오페라자막에서 문제가 되는부분 알테생성시에는 이루분 처리 필요                
                 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using NET2_Lib;
 
 namespace LanneNor
 {

@@ -1,4 +1,5 @@
 using System;
+using NET2_Lib;
 
 namespace LanneNor
 {

@@ -6,6 +6,7 @@ using System.Windows.Documents;
 using System.Windows.Ink;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
+using NET2_Lib;
 
 namespace LanneNor
 {

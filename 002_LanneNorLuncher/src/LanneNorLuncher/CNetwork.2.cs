@@ -8,7 +8,7 @@ namespace LanneNorLuncher
 {
     public delegate void DoubleHandler(object sender, DoubleArgs e);
 
-    class CNetwork
+    public partial class CNetwork
     {
         private static readonly object padlock = new object();
 

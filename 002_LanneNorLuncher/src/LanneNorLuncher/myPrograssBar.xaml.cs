@@ -14,6 +14,8 @@ namespace LanneNorLuncher
             UpdateDlg = new Window1();
             MessageBox.Show("몬스터TV2 기능개선을 위해서 업데이트합니다"); 
             UpdateDlg.Show();
+            // Window1이 MainWindow이므로 업데이트 창이 닫히면 프로그램도 끝난다.
+            ShutdownMode = ShutdownMode.OnMainWindowClose;
         }
         [System.Diagnostics.DebuggerNonUserCode]
         public void InitializeComponent()

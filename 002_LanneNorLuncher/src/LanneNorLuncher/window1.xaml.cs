@@ -181,7 +181,9 @@ namespace LanneNorLuncher
                 if (!m_Network.RequstHttpFile(string.Format("{0}/{1}", CRegistry.UpdateHomeURL, cur.Name), CRegistry.ProgPath))
                 {
                     // 이미 삭제 된 파일이 있다 하더라도 대용량 프로그래스바 상승을 위해 강제적으로 상승시킴 
-                    pbUpdate.Value += double.Parse(cur.Size);
+                    double dSize = double.Parse(cur.Size);
+                    this.Dispatcher.BeginInvoke(DispatcherPriority.Normal
+                      , new ProgressBarUpdate(delegate() { pbUpdate.Value += dSize; }));
                 }
             }
             this.Dispatcher.BeginInvoke(DispatcherPriority.Normal
