@@ -16,6 +16,8 @@ namespace LanneNor
         public event UpdateChHandler UpdatingPersent;
 
         private Dispatcher m_Dispatcher;
+        private string m_ChannelXMLURL;
+        private string m_ProgPath;
 
         /// <summary>
         /// 곧바로 돌아오고, 작업 스레드에서 받는다. 이벤트는 부른 스레드(UI)에서 발생한다.
@@ -23,6 +25,9 @@ namespace LanneNor
         public void BeginUpdate()
         {
             m_Dispatcher = Dispatcher.CurrentDispatcher;
+            // 레지스트리 오류 창(MessageDlg)은 UI 스레드에서만 뜰 수 있으므로 여기서 읽는다.
+            m_ChannelXMLURL = CRegistry.ChannelXMLURL;
+            m_ProgPath = CRegistry.ProgPath;
             Thread thread = new Thread(new ThreadStart(UpdateFunc));
             thread.IsBackground = true;
             thread.Start();
@@ -32,10 +37,10 @@ namespace LanneNor
         {
             try
             {
-                CNetwork.RequstHttpFile(CRegistry.ChannelXMLURL, CRegistry.ProgPath);
+                CNetwork.RequstHttpFile(m_ChannelXMLURL, m_ProgPath);
 
-                List<string> listFile = ReadFileURL(string.Format("{0}\\ChannelList.xml", CRegistry.ProgPath));
-                string strFolder = string.Format("{0}\\Channel", CRegistry.ProgPath);
+                List<string> listFile = ReadFileURL(string.Format("{0}\\ChannelList.xml", m_ProgPath));
+                string strFolder = string.Format("{0}\\Channel", m_ProgPath);
                 Directory.CreateDirectory(strFolder);
 
                 int nTotal = listFile.Count + 1;
