@@ -49,6 +49,9 @@ namespace LanneNor
                     btnPlay.Visibility = System.Windows.Visibility.Visible;
                     btnPause.Visibility = System.Windows.Visibility.Collapsed;
                 }
+                // A stream's MediaOpened turns the seek bar off; each new source passes through STOP.
+                if (m_MediaState == MEDIA_STATE_FILE.STOP)
+                    sliderSeek.IsEnabled = true;
             }
         }
         /// <summary>

@@ -187,6 +187,7 @@ namespace LanneNor
             }
             else
             {
+                SettingcrlLiveList();
                 SetCtrlFileList();
             }
         }

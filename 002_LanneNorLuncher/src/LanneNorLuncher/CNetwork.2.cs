@@ -52,6 +52,7 @@ namespace LanneNorLuncher
 
         void dtCurDown_Tick(object sender, EventArgs e)
         {
+            dtCurDown.Stop();
             if (CurDownSized != null)
             {
                 CurDownSized(null, new DoubleArgs(m_CurDown));

@@ -240,7 +240,7 @@ namespace LanneNorLuncher
 
         private void AddListUFN(CFileInfo fi)
         {
-            UFs_TotalSize = double.Parse(fi.Size);
+            UFs_TotalSize += double.Parse(fi.Size);
             listUFN.Add(fi);
         }
 
