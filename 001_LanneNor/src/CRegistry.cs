@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows;
 using Microsoft.Win32;
 
@@ -28,9 +29,8 @@ namespace LanneNor
             try
             {
                 string value = "";
-                // Registry.GetValue returns null when the key is missing, so ToLower throws and
-                // the user sees the error dialog on first run.
-                value = (string)Registry.GetValue(keyName, valueName, "");
+                // Registry.GetValue returns null when the key is missing; that reads as "".
+                value = (string)Registry.GetValue(keyName, valueName, "") ?? "";
                 value = value.ToLower();
                 // Only the text "true", in any case, counts as true; a missing value, a DWORD or
                 // any other text gives false.
@@ -90,7 +90,7 @@ namespace LanneNor
         {
             try
             {
-                string value = (string)Registry.GetValue(keyName, valueName, "");
+                string value = (string)Registry.GetValue(keyName, valueName, "0");
                 return Convert.ToDouble(value);
             }
             catch(Exception e)
@@ -143,7 +143,7 @@ namespace LanneNor
             {
                 // If the stored value is not a string, the cast throws. Convert.ToInt16 limits the
                 // range to -32768..32767, and larger values throw and yield 0.
-                string value = (string)Registry.GetValue(keyName, valueName, 0);
+                string value = (string)Registry.GetValue(keyName, valueName, "0");
                 return Convert.ToInt16(value);
             }
             catch (Exception e)
@@ -272,7 +272,7 @@ namespace LanneNor
                 // On first read the default exe name is written back, so later reads find it
                 // stored.
                 string value = CRegistry.GetRegStr(m_Path_Root, "ExeName");
-                if (value.CompareTo("") == 0)
+                if (string.IsNullOrEmpty(value))
                 {
                     value = "LanneNor.exe";
                     CRegistry.SetReg(m_Path_Root, "ExeName", value);
@@ -385,9 +385,9 @@ namespace LanneNor
         {
             get
             {
-                string value = CRegistry.GetRegStr(m_Path_Root, "RepeatMode");
+                string value = CRegistry.GetRegStr(m_Path_Root, "RepeatMode") ?? "";
                 // Any value other than "all" or "one", including the "nomal" written by the
-                // setter, reads back as NONE.
+                // setter or a missing key, reads back as NONE.
                 if (value.CompareTo("all") == 0)
                     return PLAY_REPEAT.ALL;
                 else if (value.CompareTo("one") == 0)
@@ -472,21 +472,22 @@ namespace LanneNor
                 if (value == null)
                     return mtMargin;
                 start = value.IndexOf(",");
-                mtMargin.Left = double.Parse(value.Substring(0, start));
+                mtMargin.Left = double.Parse(value.Substring(0, start), CultureInfo.InvariantCulture);
                 start ++;
                 end = value.IndexOf(",", start);
-                mtMargin.Top = double.Parse(value.Substring(start, end - start));
+                mtMargin.Top = double.Parse(value.Substring(start, end - start), CultureInfo.InvariantCulture);
                 start = end + 1;
                 end = value.IndexOf(",", start);
-                mtMargin.Right = double.Parse(value.Substring(start, end - start));
+                mtMargin.Right = double.Parse(value.Substring(start, end - start), CultureInfo.InvariantCulture);
                 start = end + 1;
-                mtMargin.Bottom = double.Parse(value.Substring(start));
+                mtMargin.Bottom = double.Parse(value.Substring(start), CultureInfo.InvariantCulture);
                 return mtMargin;
             }
             set
             {
                 String szMargin;
-                szMargin = string.Format("{0},{1},{2},{3}", value.Left, value.Top, value.Right, value.Bottom);
+                // Invariant numbers, so a comma decimal separator can't add commas to the list.
+                szMargin = string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3}", value.Left, value.Top, value.Right, value.Bottom);
                 SetReg(m_Path_Sami, "margin", szMargin);
             }
         }

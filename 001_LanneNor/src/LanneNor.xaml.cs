@@ -295,8 +295,7 @@ namespace LanneNor
                 m_TrayIcon.Pause.Visible = true;
                 m_TrayIcon.Before.Text = "이전항목재생(&B, PageUp)";
                 m_TrayIcon.Next.Text = "다음항목재생(&N, Pagedown)";
-                if (ctrlMediaPlayer.HasVideo)
-                    m_TrayIcon.OpenSami.Visible = true;
+                m_TrayIcon.OpenSami.Visible = ctrlMediaPlayer.HasVideo;
                 if (m_SamiPs.IsActive)
                     m_TrayIcon.SamiSeek.Visible = true;
                 else
@@ -1379,7 +1378,7 @@ namespace LanneNor
                     // Directories are excluded.
                     if (System.IO.File.Exists(s) == false)// 파일이 아니면 제외
                         continue;
-                    if (this.ctrlMediaList.ctrlfileList.IsMediaFile(s) || s.IndexOf(".sami") >= 0 || s.IndexOf(".smi") >= 0)
+                    if (this.ctrlMediaList.ctrlfileList.IsMediaFile(s) || s.ToLower().IndexOf(".sami") >= 0 || s.ToLower().IndexOf(".smi") >= 0)
                         return true;
                 }
 
@@ -1403,7 +1402,7 @@ namespace LanneNor
                  {
                      if (System.IO.File.Exists(s) == false)// 파일이 아니면 제외
                          continue;
-                     if (this.ctrlMediaList.ctrlfileList.IsMediaFile(s) || s.IndexOf(".sami") >= 0 || s.IndexOf(".smi") >= 0)
+                     if (this.ctrlMediaList.ctrlfileList.IsMediaFile(s) || s.ToLower().IndexOf(".sami") >= 0 || s.ToLower().IndexOf(".smi") >= 0)
                      {
                          retItems[nLength]  = s;
                          nLength++;
@@ -1593,8 +1592,10 @@ namespace LanneNor
 
             // Hides the base image.
             imgBackBaseHiden();
-            // Tries the subtitle file next to the media.
-            m_SamiPs.LoadSamiFile(this.FindSamiFileName());
+            // Tries the subtitle file next to the media for a new source; a resume keeps the
+            // subtitle in use.
+            if (FileCtrlGroup.MediaState == MEDIA_STATE_FILE.STOP)
+                m_SamiPs.LoadSamiFile(this.FindSamiFileName());
             if (m_SamiPs.IsActive == true && CRegistry.IsShowSami == true)
                 ctrlSamiBlock.Visibility = System.Windows.Visibility.Visible;
             else
@@ -2368,7 +2369,7 @@ namespace LanneNor
                 toPos.X = Pos_X_Center - changedWidth / 2;
                 if (toPos.X < 0)
                     toPos.X = 0;
-                else if (toPos.X > SystemParameters.WorkArea.Width)
+                else if (toPos.X + changedWidth > SystemParameters.WorkArea.Width)
                     toPos.X = SystemParameters.WorkArea.Width - changedWidth;
                 toSize.Width = changedWidth;
             }
@@ -2388,15 +2389,17 @@ namespace LanneNor
                 toPos.Y = Pos_Y_Center - changedHeight / 2;
                 if (toPos.Y < 0)
                     toPos.Y = 0;
-                else if(Top > SystemParameters.WorkArea.Height)
+                else if(toPos.Y + changedHeight > SystemParameters.WorkArea.Height)
                     toPos.Y = SystemParameters.WorkArea.Height - changedHeight;
                 toSize.Height = changedHeight;
             }
             
-            // The target size is kept in m_winSize for the stepped resize timer. The size is also
-            // applied directly below.
+            // The target size is kept in m_winSize for the stepped resize timer. The position and
+            // size are also applied directly below.
             m_winSize = toSize;
             
+            this.Left = toPos.X;
+            this.Top = toPos.Y;
             this.Width = toSize.Width;
             this.Height = toSize.Height;
         }
@@ -2799,13 +2802,14 @@ namespace LanneNor
         }
 
         /// <summary>
-        /// A Completed handler is added on every call. When the show finishes and the mouse has
+        /// The Completed handler is attached once. When the show finishes and the mouse has
         /// already left, the bar is hidden again.
         /// </summary>
         void LanneNorMain_MouseEnter(object sender, MouseEventArgs e)
         {
             // Fades in the control bar.
             Storyboard sb = (Storyboard)this.FindResource("sbMediaCtrlGroup_Show");
+            sb.Completed -= new EventHandler(sb_Completed);
             sb.Completed += new EventHandler(sb_Completed);
             this.BeginStoryboard(sb);
 

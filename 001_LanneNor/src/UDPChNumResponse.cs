@@ -38,7 +38,7 @@ namespace LanneNor
         private UdpClient server = null;
         private Thread thread = null;
         private bool Alive;
-        private int ChNumber;
+        private volatile int ChNumber;
         private DispatcherTimer dtSendChannelPlay;
 
 
@@ -62,7 +62,7 @@ namespace LanneNor
                 thread = new Thread(th);
                 Alive = true;
                 // Any failure here, such as port 9636 already being bound, is swallowed and leaves
-                // the listener not running.
+                // the listener not running; EndUDPServer then has nothing to close.
                 thread.Start();
             }
             catch
@@ -95,9 +95,7 @@ namespace LanneNor
                     Byte[] receivedBytes = server.Receive(ref clientPoint);
 
                     string szReceived;
-                    // Reset so a datagram that fails to parse never leaves an earlier number
-                    // pending for the timer.
-                    ChNumber = -1;
+                    int nNumber;
 
                     try
                     {
@@ -107,14 +105,16 @@ namespace LanneNor
                             // Text such as "12" gives 12; anything int.Parse rejects, including
                             // surrounding whitespace other than what it trims, is dropped by the
                             // continue.
-                            ChNumber = int.Parse(szReceived);
+                            nNumber = int.Parse(szReceived);
                         }
                         catch {
                             continue;
                         }
 
-                        if (ChannelPlay != null && ChNumber >= 0)
+                        // A bad or negative number leaves a pending valid one as it is.
+                        if (ChannelPlay != null && nNumber >= 0)
                         {
+                            ChNumber = nNumber;
                             dtSendChannelPlay.Start();
                         }
                     }
@@ -132,12 +132,13 @@ namespace LanneNor
         }
 
         /// <summary>
-        /// Must follow a successful startUDPServer, otherwise server is null and Close throws.
+        /// After a failed startUDPServer, server is null and there is nothing to close.
         /// </summary>
         public void EndUDPServer()
         {
             Alive = false;
-            server.Close();
+            if (server != null)
+                server.Close();
         }
     }
 }

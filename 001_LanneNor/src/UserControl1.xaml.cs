@@ -236,9 +236,8 @@ namespace LanneNor
 
 
 
-			// This checks files.Length, not how many media files were added. A folder with no
-			// media files still sends eventarg with no source set.
-			if (SetMediaSource != null && files.Length > 0)
+			// bFlag is cleared by the first media file added; a folder with none sends nothing.
+			if (SetMediaSource != null && bFlag == false)
 			{
 				listFile.SelectedItems.Clear();
 				SetMediaSource(this, eventarg);
@@ -249,36 +248,37 @@ namespace LanneNor
 		}
 
 		/// <summary>
-		/// This is a substring test anywhere in the path, not an extension test. ".mp" also matches
-		/// ".mp3", ".mp4" and a folder named "x.mpx". Case counts, so ".AVI" fails.
+		/// Only the extension is tested. ".mp" matches any extension that starts with it, such as
+		/// ".mp3" and ".mp4"; the others must match whole. Case counts, so ".AVI" fails.
 		/// </summary>
 		public bool IsMediaFile(string filename)
 		{
-			if (filename.IndexOf(".mp") >= 0)
+			filename = System.IO.Path.GetExtension(filename);
+			if (filename.StartsWith(".mp"))
 				return true;
-			if (filename.IndexOf(".dat") >= 0)
+			if (filename == ".dat")
 				return true;
-			if (filename.IndexOf(".ogg") >= 0)
+			if (filename == ".ogg")
 				return true;
-			if (filename.IndexOf(".avi") >= 0)
+			if (filename == ".avi")
 				return true;
-			if (filename.IndexOf(".asf") >= 0)
+			if (filename == ".asf")
 				return true;
-			if (filename.IndexOf(".wmf") >= 0)
+			if (filename == ".wmf")
 				return true;
-			if (filename.IndexOf(".wmv") >= 0)
+			if (filename == ".wmv")
 				return true;
-			if (filename.IndexOf(".wma") >= 0)
+			if (filename == ".wma")
 				return true;
-			if (filename.IndexOf(".wav") >= 0)
+			if (filename == ".wav")
 				return true;
-			if (filename.IndexOf(".ra") >= 0)
+			if (filename == ".ra")
 				return true;
-			if (filename.IndexOf(".rm") >= 0)
+			if (filename == ".rm")
 				return true;
-			if (filename.IndexOf(".ram") >= 0)
+			if (filename == ".ram")
 				return true;
-			if (filename.IndexOf(".mov") >= 0)
+			if (filename == ".mov")
 				return true;
 			return false;
 		}
@@ -357,8 +357,8 @@ namespace LanneNor
 
             if (sb != null)
             {
-                // Each call adds one more Completed handler to the same shared resource. Every
-                // later hide then runs sb_HidenCompleted once per handler added.
+                // The shared resource keeps one Completed handler, however often this runs.
+                sb.Completed -= new EventHandler(sb_HidenCompleted);
                 sb.Completed += new EventHandler(sb_HidenCompleted);
                 this.BeginStoryboard(sb);
                 return true;
@@ -368,8 +368,8 @@ namespace LanneNor
         }
 
         /// <summary>
-        /// This can start sbShowMenu more than once when several handlers have stacked up. After
-        /// the show storyboard has completed, sbShowMenu is null and nothing runs.
+        /// Starts the waiting sbShowMenu. After the show storyboard has completed, sbShowMenu is
+        /// null and nothing runs.
         /// </summary>
         private void sb_HidenCompleted(object sender, EventArgs e)
         {
@@ -411,8 +411,9 @@ namespace LanneNor
                 sbShowMenu = this.FindResource("sbFileDelMenuShow") as Storyboard;
             }
 
-            // Completed is added again on each call to a storyboard taken from resources, so its
-            // handlers pile up over time. With no match, sbShowMenu is null and this line throws.
+            // The storyboard taken from resources keeps one Completed handler. With no match,
+            // sbShowMenu is null and this line throws.
+            sbShowMenu.Completed -= new EventHandler(sb_ShowCompleted);
             sbShowMenu.Completed += new EventHandler(sb_ShowCompleted);
 
             // If another menu is visible, it fades out first and this one starts from
@@ -541,40 +542,47 @@ namespace LanneNor
                 XmlTextReader reader = new XmlTextReader(srcFileName);
                 reader.XmlResolver = null;
 
-                while (reader.Read())
+                try
                 {
-                    if (reader.NodeType == XmlNodeType.Element)
+                    while (reader.Read())
                     {
-                        if (reader.Name == "FileInfo")
+                        if (reader.NodeType == XmlNodeType.Element)
                         {
-                            // Takes the first attribute, whatever its name. btnSaveList_Click
-                            // writes PathName as the only attribute of FileInfo.
-                            reader.MoveToAttribute(0);
-
-                            srcFileName = reader.Value;
-
-                            mf = new CMediaFile();
-                            mf.Number = listFile.Items.Count + 1;
-                            index1 = srcFileName.Length;
-                            index1 = srcFileName.LastIndexOf('.');
-                            index2 = srcFileName.LastIndexOf('\\');
-                            mf.Name = srcFileName.Substring(index2 + 1, index1 - index2 - 1);
-                            mf.NamePath = srcFileName;
-
-                            ListViewItem lvi = ListFileAddItem(mf);
-
-                            if (bFlag == true)
+                            if (reader.Name == "FileInfo")
                             {
-                                eventarg.MediaSource = new Uri(srcFileName);
-                                eventarg.MediaName = mf.Name;
-                                SetPlayListItem(lvi);
-                                bFlag = false;
+                                // Takes the first attribute, whatever its name. btnSaveList_Click
+                                // writes PathName as the only attribute of FileInfo.
+                                reader.MoveToAttribute(0);
+
+                                srcFileName = reader.Value;
+
+                                mf = new CMediaFile();
+                                mf.Number = listFile.Items.Count + 1;
+                                index1 = srcFileName.Length;
+                                index1 = srcFileName.LastIndexOf('.');
+                                index2 = srcFileName.LastIndexOf('\\');
+                                if (index1 <= index2)
+                                    index1 = srcFileName.Length;
+                                mf.Name = srcFileName.Substring(index2 + 1, index1 - index2 - 1);
+                                mf.NamePath = srcFileName;
+
+                                ListViewItem lvi = ListFileAddItem(mf);
+
+                                if (bFlag == true)
+                                {
+                                    eventarg.MediaSource = new Uri(srcFileName);
+                                    eventarg.MediaName = mf.Name;
+                                    SetPlayListItem(lvi);
+                                    bFlag = false;
+                                }
                             }
                         }
                     }
                 }
-
-                reader.Close();
+                finally
+                {
+                    reader.Close();
+                }
             }
 
             if (SetMediaSource != null && openFileDlg.FileNames.Length > 0)
@@ -669,6 +677,8 @@ namespace LanneNor
                                 index1 = srcFileName.Length;
                                 index1 = srcFileName.LastIndexOf('.');
                                 index2 = srcFileName.LastIndexOf('\\');
+                                if (index1 <= index2)
+                                    index1 = srcFileName.Length;
                                 mf.Name = srcFileName.Substring(index2 + 1, index1 - index2 - 1);
                                 mf.NamePath = srcFileName;
 
@@ -774,6 +784,9 @@ namespace LanneNor
                 index1 = fileNames[i].Length;
                 index1 = fileNames[i].LastIndexOf('.');
                 index2 = fileNames[i].LastIndexOf('\\');
+                // A name with no extension keeps the whole file name.
+                if (index1 <= index2)
+                    index1 = fileNames[i].Length;
                 mf.Name = fileNames[i].Substring(index2 + 1, index1 - index2 - 1);
                 mf.NamePath = fileNames[i];
 
@@ -826,7 +839,8 @@ namespace LanneNor
 
             CMediaFile cmf = null;
             
-            if (playListItem == null)
+            // A deleted playing entry counts as none.
+            if (FindItemIndex(playListItem) == -1)
             {
                 playListItem = listFile.Items[0] as ListViewItem;
                 SetPlayListItem(playListItem);

@@ -145,9 +145,12 @@ namespace LanneNor
 
         public void SetChannel(long CurChNum)
         {
-            int index = 0;
+            int index = FindIndex(CurChNum);
+            // A channel that is not in the list changes nothing.
+            if (index < 0)
+                return;
             // Unlike InitDicChannel, this goes through CurIndex, so ChangeChannel is raised.
-            this.CurIndex = FindIndex(CurChNum);
+            this.CurIndex = index;
             this.ctrlZapping.ChNum_Cur = m_dicCh[this.CurIndex].ChNum;
             index = NextIndex(this.CurIndex);
             this.ctrlZapping.ChNum_Next = m_dicCh[index].ChNum;
@@ -240,6 +243,8 @@ namespace LanneNor
         private void OnChDown(object sender, EventArgs e)
         {
             int index = 0;
+            if (m_dicCh.Count <= 0)
+                return;
             // Going through CurIndex raises ChangeChannel. Only the farthest previous slot is
             // written here; this method leaves the other slots alone.
             CurIndex = BeforeIndex(CurIndex);
@@ -252,6 +257,8 @@ namespace LanneNor
         private void OnChUp(object sender, EventArgs e)
         {
             int index = 0;
+            if (m_dicCh.Count <= 0)
+                return;
             // Going through CurIndex raises ChangeChannel. Only the farthest next slot is written
             // here.
             CurIndex = NextIndex(CurIndex);

@@ -187,6 +187,8 @@ namespace LanneNor
             }
             else
             {
+                // No channel groups: the file list is shown, so the state is files too.
+                m_listviewState = LISTVIEW_STATE.LS_FILE;
                 SettingcrlLiveList();
                 SetCtrlFileList();
             }
@@ -285,8 +287,8 @@ namespace LanneNor
         {
             if (channelMng.listChMng.Count <= 0) return;
 
-            // This flag blocks a second tab change while a slide is running. Only sb_Completed
-            // clears it.
+            // This flag blocks a second tab change while a slide is running. sb_Completed clears
+            // it, or the else below when no slide starts.
             if (m_IsChangeTabEvent == true) return;
 
             m_IsChangeTabEvent = true;
@@ -316,6 +318,8 @@ namespace LanneNor
                 m_listviewState = LISTVIEW_STATE.LS_LIVE;
                 ucSubList02.Content = ctrlLiveList[indexCurTabHeader];
             }
+            else
+                m_IsChangeTabEvent = false; // no slide runs, so nothing would clear the flag
         }
 
         public void btnTabPre_MouseDown(object sender, MouseButtonEventArgs e)
@@ -350,6 +354,8 @@ namespace LanneNor
                 m_listviewState = LISTVIEW_STATE.LS_LIVE;
                 ucSubList02.Content = ctrlLiveList[indexCurTabHeader];
             }
+            else
+                m_IsChangeTabEvent = false; // no slide runs, so nothing would clear the flag
         }
 
         public LISTVIEW_STATE ListViewState

@@ -174,7 +174,8 @@ namespace LanneNor
         /// </summary>
         public void SetChangeTimer()
         {
-            // Only a running timer is updated; restarting it also restarts the wait.
+            // Only a running timer is updated; restarting it also restarts the wait. A stopped
+            // one takes the new interval when StartMusicSlider starts it.
             if (dtImgChanged.IsEnabled && dtImgChanged.Interval != TimeSpan.FromSeconds(CRegistry.secImgChange))
             {
                 dtImgChanged.Stop();
@@ -225,7 +226,7 @@ namespace LanneNor
         private void ucMusicSlider_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             // False -> True로 변경되면.
-            if (Visibility == Visibility.Visible)
+            if (IsVisible)
             {
                 StartMusicSlider();
             }
@@ -241,6 +242,7 @@ namespace LanneNor
         {
             SetImg(m_CurImgIndex);
             imgBG1.Opacity = 1;
+            dtImgChanged.Interval = TimeSpan.FromSeconds(CRegistry.secImgChange);
             dtImgChanged.Start();
         }
 

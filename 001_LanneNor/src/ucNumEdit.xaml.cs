@@ -71,7 +71,7 @@ namespace LanneNor
         {
             get
             {
-                return Convert.ToInt16(tbNumber.Text);
+                return Convert.ToInt32(tbNumber.Text);
             }
             set
             {
@@ -104,7 +104,7 @@ namespace LanneNor
 
         private void btnDown_Click(object sender, RoutedEventArgs e)
         {
-            int nNumber = Convert.ToInt16(tbNumber.Text);
+            int nNumber = Convert.ToInt32(tbNumber.Text);
             // The value stops at MinNumber instead of wrapping to the maximum.
             nNumber--;
             if (nNumber < MinNumber)
@@ -122,7 +122,7 @@ namespace LanneNor
 
         private void btnUp_Click(object sender, RoutedEventArgs e)
         {            
-            int nNumber = Convert.ToInt16(tbNumber.Text);
+            int nNumber = Convert.ToInt32(tbNumber.Text);
             nNumber++;
             if (nNumber > MaxNumber)
 			{

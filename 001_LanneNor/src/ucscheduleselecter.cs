@@ -262,9 +262,9 @@ namespace LanneNor
 
             int nIndex = index;
 
-            // SettbTime searches again and raises CurProg; its result is -1 when nothing airs, so
-            // nIndex+1 becomes 0, which SendNextProg reports as null.
-            nIndex = SettbTime(tsTime);
+            // SettbTime raises CurProg. nIndex is the airing programme, or Count when nothing
+            // airs, so nIndex+1 is past the end, which SendNextProg reports as null.
+            SettbTime(tsTime);
             SendNextProg(nIndex+1, tsTime);
 
             // The highlight changes only while some programme airs; otherwise the last highlight
@@ -521,7 +521,9 @@ namespace LanneNor
                 nEnd = m_PathName.LastIndexOf('.');
                 nStart = m_PathName.LastIndexOf('\\');
                 // Name is the text between the last '\' and the last '.', e.g. "C:\Pic\sky.jpg"
-                // gives "sky". A path with no '.' after its last '\' makes Substring throw.
+                // gives "sky". A path with no '.' after its last '\' gives the whole file name.
+                if (nEnd <= nStart)
+                    nEnd = m_PathName.Length;
                 m_Name = m_PathName.Substring(nStart+1, nEnd - nStart - 1);
             }
         }

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Windows.Threading;
 using LanneNor;
 using Xunit;
@@ -63,6 +66,46 @@ namespace LanneNor.Tests
             }
             finally
             {
+                udp.EndUDPServer();
+            }
+        }
+
+        [Fact]
+        public void BadDatagramWhileANumberIsPending_KeepsThatNumber()
+        {
+            CUDPChNumResponse udp = new CUDPChNumResponse();
+            List<int> received = new List<int>();
+            udp.ChannelPlay += delegate(object sender, UDPChNumResponsEventArgs e) { received.Add(e.ChannelNum); };
+            udp.startUDPServer();
+            try
+            {
+                using (UdpClient client = new UdpClient())
+                {
+                    foreach (string text in new string[] { "7", "-3", "x" })
+                    {
+                        byte[] bytes = Encoding.Default.GetBytes(text);
+                        client.Send(bytes, bytes.Length, "127.0.0.1", 9636);
+                    }
+                    Thread.Sleep(50);
+                    PumpUntil(() => received.Count > 0, 5000);
+                }
+                Assert.Equal(new int[] { 7 }, received);
+            }
+            finally
+            {
+                udp.EndUDPServer();
+            }
+        }
+
+        [Fact]
+        public void PortAlreadyBound_EndUDPServerStillCloses()
+        {
+            using (Socket holder = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+            {
+                holder.ExclusiveAddressUse = true;
+                holder.Bind(new IPEndPoint(IPAddress.Any, 9636));
+                CUDPChNumResponse udp = new CUDPChNumResponse();
+                udp.startUDPServer();
                 udp.EndUDPServer();
             }
         }

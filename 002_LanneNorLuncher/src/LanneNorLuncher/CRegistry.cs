@@ -21,7 +21,7 @@ namespace LanneNorLuncher
             {
                 
                 string sValue = "";
-                sValue = (string)Registry.GetValue(keyName, valueName, "");
+                sValue = (string)Registry.GetValue(keyName, valueName, "") ?? "";
                 sValue = sValue.ToLower();
                 if (sValue.CompareTo("true") == 0)
                 {
@@ -63,7 +63,7 @@ namespace LanneNorLuncher
         {
             try
             {
-                string sValue = (string)Registry.GetValue(keyName, valueName, "");
+                string sValue = (string)Registry.GetValue(keyName, valueName, "0");
                 return Convert.ToDouble(sValue);
             }
             catch (Exception e)
@@ -91,7 +91,7 @@ namespace LanneNorLuncher
         { 
             try
             {
-                string sValue = (string)Registry.GetValue(keyName, valueName, 0);
+                string sValue = (string)Registry.GetValue(keyName, valueName, "0");
                 return Convert.ToInt16(sValue);
             }
             catch (Exception e)
@@ -204,7 +204,7 @@ namespace LanneNorLuncher
             get
             {
                 string sValue = GetRegStr(m_Path_Root, "ExeName");
-                if (sValue.CompareTo("") == 0)
+                if (string.IsNullOrEmpty(sValue))
                 {
                     sValue = "LanneNor.exe";
                     SetReg(m_Path_Root, "ExeName", sValue);

@@ -391,8 +391,9 @@ namespace LanneNorLuncher
                         return;
                     }
                 }
-                catch
+                catch (Exception e)
                 {
+                    MessageBox.Show(e.Message);
                 }
             }
         }
