@@ -8,7 +8,7 @@ namespace LanneNorLuncher
 {
     public delegate void DoubleHandler(object sender, DoubleArgs e);
 
-    public partial class CNetwork
+    public class CNetwork
     {
         private static readonly object padlock = new object();
 

@@ -11,8 +11,4 @@ namespace LanneNorLuncher
             dValue = d;
         }
     }
-
-    public partial class CNetwork
-    {
-    }
 }
