@@ -184,7 +184,7 @@ namespace LanneNorLuncher
                     fs.Write(buf, 0, buf.Length);
                     recvSize = buf.Length;
 
-                    m_CurDown = (double)recvSize;
+                    m_CurDown = recvSize;
                     if (dtCurDown != null)
                     {
                         dtCurDown.Start();

@@ -20,8 +20,7 @@ namespace LanneNorLuncher
             try
             {
                 
-                string sValue = "";
-                sValue = (string)Registry.GetValue(keyName, valueName, "") ?? "";
+                string sValue = (string)Registry.GetValue(keyName, valueName, "") ?? "";
                 sValue = sValue.ToLower();
                 if (sValue.CompareTo("true") == 0)
                 {
@@ -220,8 +219,7 @@ namespace LanneNorLuncher
 		{
 			get
 			{
-                string sValue = GetRegStr(m_Path_Root, "UpdateXMLURL");
-                return sValue;
+                return GetRegStr(m_Path_Root, "UpdateXMLURL");
 			}
 		}
 
@@ -229,8 +227,7 @@ namespace LanneNorLuncher
         {
             get
             {
-                string sValue = GetRegStr(m_Path_Root, "UpdateExeName");
-                return sValue;
+                return GetRegStr(m_Path_Root, "UpdateExeName");
             }
         }
 
@@ -386,8 +383,7 @@ namespace LanneNorLuncher
 		{
 			get
 			{
-                string sValue = GetRegStr(m_Path_Root, "ChannelXMLURL");
-                return sValue;
+                return GetRegStr(m_Path_Root, "ChannelXMLURL");
 			}
         }
 
@@ -398,8 +394,7 @@ namespace LanneNorLuncher
         {
             get
             {
-                string sValue = GetRegStr(m_Path_Root, "UpdateHomeURL");
-                return sValue;
+                return GetRegStr(m_Path_Root, "UpdateHomeURL");
             }
         }
         #endregion

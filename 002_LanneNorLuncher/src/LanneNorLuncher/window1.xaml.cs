@@ -123,8 +123,8 @@ namespace LanneNorLuncher
             bBeginUpdate = true;
 
             ThreadStart oThread = new ThreadStart(UpdateFunc);
-            Thread ThreadLogin = new Thread(oThread);
-            ThreadLogin.Start();  
+            Thread updateThread = new Thread(oThread);
+            updateThread.Start();  
         }
 
         void UpdateFunc()
@@ -164,7 +164,6 @@ namespace LanneNorLuncher
             {
                 if (cur.Name.IndexOf(".exe") >= 0)
                 {
-                    string ExeFullName = string.Format("{0}\\{1}", CRegistry.ProgPath, cur.Name);
                     bool bBreak; 
 
                     do
@@ -198,8 +197,7 @@ namespace LanneNorLuncher
         {
             UFs_CurDownSize += e.dValue;
 
-            double d = (UFs_CurDownSize * 100) / UFs_TotalSize;
-			pbUpdate.Value = d;
+			pbUpdate.Value = (UFs_CurDownSize * 100) / UFs_TotalSize;
         }
 
         /// <summary>
@@ -302,12 +300,7 @@ namespace LanneNorLuncher
                     {
                         if (reader.Name == "File")
                         {
-                            CFileInfo stCFI = new CFileInfo();
-                            stCFI.Name = cfi.Name;
-                            stCFI.Date = cfi.Date;
-                            stCFI.Size = cfi.Size;
-
-                            UFIL.Add(stCFI);
+                            UFIL.Add(cfi);
                             cfi = null;
                         }
                         ufit = UpdateFileInfoType.None;
