@@ -15,7 +15,7 @@ namespace LanneNor
     {
         private int size = 0;
         private string family = "";
-        private string weigh = "";
+        private string weight = "";
         private string color = "";
         private string background_color = "";
         private bool isBold = false;
@@ -26,7 +26,7 @@ namespace LanneNor
         {
             size = 0;
             family = "";
-            weigh = "";
+            weight = "";
             color = "";
             background_color = "";
             isBold = false;
@@ -46,10 +46,10 @@ namespace LanneNor
             set { family = value; }
         }
 
-        public string Weigh
+        public string Weight
         {
-            get { return weigh; }
-            set { weigh = value; }
+            get { return weight; }
+            set { weight = value; }
         }
 
         public string Color
@@ -162,7 +162,7 @@ namespace LanneNor
     }
 
     /// <summary>
-    /// Line-based SAMI reader that fills Header and the list Boder in file order; it matches only
+    /// Line-based SAMI reader that fills Header and the list Body in file order; it matches only
     /// the exact upper- or lower-case forms of each tag.
     /// </summary>
     class CSAMIParser
@@ -170,12 +170,12 @@ namespace LanneNor
         private bool bActive;
 
         public CSAMIHeader Header;
-        public List<CSAMIText> Boder;
+        public List<CSAMIText> Body;
 
         public CSAMIParser()
         {
             Header = new CSAMIHeader();
-            Boder = new List<CSAMIText>();
+            Body = new List<CSAMIText>();
             
 
         }
@@ -183,7 +183,7 @@ namespace LanneNor
         public void Initialize()
         {
             Header.Initialize();
-            Boder.Clear();
+            Body.Clear();
             bActive = false;
         }
 
@@ -434,7 +434,7 @@ namespace LanneNor
                         start = readline.IndexOf(findStr);
                         end = readline.IndexOf(";");
                         findStr2 = readline.Substring(start + findStr.Length, end - (start + findStr.Length));
-                        Header.fontStyle.Weigh = findStr2;
+                        Header.fontStyle.Weight = findStr2;
                         findStr = readline;
                         readline = findStr.Substring(0, start);
                         readline += findStr.Substring(end + 1);
@@ -491,13 +491,13 @@ namespace LanneNor
 
         /// <summary>
         /// Consumes lines up to &lt;/BODY&gt;. A new entry begins at each &lt;SYNC and is added to
-        /// Boder only when the next &lt;SYNC or &lt;/BODY&gt; comes, so the last cue is lost if
+        /// Body only when the next &lt;SYNC or &lt;/BODY&gt; comes, so the last cue is lost if
         /// &lt;/BODY&gt; is missing.
         /// </summary>
         private bool BodyPaser(StreamReader sr)
         {
             string sLine = "";
-            CSAMIText safsi = null;
+            CSAMIText samiText = null;
 
             while (sr.Peek() > -1)
             {
@@ -507,9 +507,9 @@ namespace LanneNor
 
                     if (sLine.IndexOf("</BODY>") >= 0 || sLine.IndexOf("</body>") >= 0)
                     {
-                        if (safsi != null)
+                        if (samiText != null)
                         {
-                            Boder.Add(safsi);
+                            Body.Add(samiText);
                         }
                         break;
                     }
@@ -529,19 +529,19 @@ namespace LanneNor
                     }
                     else if (sLine.IndexOf("<SYNC") >= 0)
                     {
-                        if (safsi != null)
+                        if (samiText != null)
                         {
-                            Boder.Add(safsi);
+                            Body.Add(samiText);
                         }
-                        safsi = new CSAMIText();
-                        if (false == SYNCPaser(ref safsi, sLine, sr))
+                        samiText = new CSAMIText();
+                        if (false == SYNCPaser(ref samiText, sLine, sr))
                         {
                             return false;
                         }
                     }
                     else
                     {
-                        if (false == LineParser(ref safsi, sLine, sr))
+                        if (false == LineParser(ref samiText, sLine, sr))
                         {
                             return false;
                         }
@@ -623,7 +623,7 @@ namespace LanneNor
                         readLine = readLine.Substring(start);
                         if (samitext != null)
                         {
-                            Boder.Add(samitext);
+                            Body.Add(samitext);
                         }
                         samitext = new CSAMIText();
                     }
@@ -649,7 +649,7 @@ namespace LanneNor
                     readLine = readLine.Substring(start+ strFind.Length);
                     // Adds the entry even if it holds no text. If samitext was null here the call
                     // throws, and BodyPaser's catch skips the line.
-                    Boder.Add(samitext);
+                    Body.Add(samitext);
                     samitext = new CSAMIText();
                 }
                 else if (readLine.IndexOf("<br>") >= 0)//오페라자막에서 문제가 되는부분 알테생성시에는 이루분 처리 필요 
@@ -668,7 +668,7 @@ namespace LanneNor
                     if (samitext != null && readLine.IndexOf("&nbsp;") > 0)
                     {
                         samitext.Text = "&nbsp;";
-                        Boder.Add(samitext);
+                        Body.Add(samitext);
                         samitext = new CSAMIText();
                     }
                     readLine = "";
@@ -696,7 +696,7 @@ namespace LanneNor
         }
         
         /// <summary>
-        /// Boder must be sorted by time. Returns the last entry timed at or before the given time
+        /// Body must be sorted by time. Returns the last entry timed at or before the given time
         /// together with the untimed continuation entries that follow it. For entries timed 0, -1,
         /// 500 and a query of 600, that is the 500 entry plus any -1 entries after it. Returns null
         /// before a successful load.
@@ -710,23 +710,23 @@ namespace LanneNor
 
             List<CSAMIText> v_samitext = new List<CSAMIText>();
 
-            foreach (CSAMIText safsi in Boder)
+            foreach (CSAMIText samiText in Body)
             {
                 // Untimed entries have Time -1 and never trigger this break; only a later timed
                 // entry stops the scan.
-                if (safsi.Time > time)
+                if (samiText.Time > time)
                 {
                     break;
                 }
 
-                if (safsi.Time < 0)
+                if (samiText.Time < 0)
                 {
-                    v_samitext.Add(safsi);
+                    v_samitext.Add(samiText);
                 }
                 else
                 {
                     v_samitext.Clear();
-                    v_samitext.Add(safsi);
+                    v_samitext.Add(samiText);
                 }
             }
             return v_samitext;

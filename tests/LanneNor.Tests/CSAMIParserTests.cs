@@ -66,7 +66,7 @@ namespace LanneNor.Tests
                 CSAMIParser parser = new CSAMIParser();
                 Assert.False(parser.LoadSamiFile(path));
                 Assert.False(parser.IsActive);
-                Assert.Empty(parser.Boder);
+                Assert.Empty(parser.Body);
                 Assert.Null(parser.FindText2Time(2000));
             }
             finally
