@@ -58,7 +58,7 @@ namespace LanneNor
                 dtSendChannelPlay.Interval = TimeSpan.FromMilliseconds(100);
                 dtSendChannelPlay.Tick += dtSendChannelPlay_Tick;
 
-                ThreadStart th = new ThreadStart(ThreadRoof);
+                ThreadStart th = new ThreadStart(ThreadLoop);
                 thread = new Thread(th);
                 Alive = true;
                 // Any failure here, such as port 9636 already being bound, is swallowed and leaves
@@ -83,7 +83,7 @@ namespace LanneNor
 
         #endregion
 
-        private void ThreadRoof()
+        private void ThreadLoop()
         {
             while (Alive)
             {
