@@ -19,8 +19,8 @@ namespace LanneNor
         /// key is only written through SetReg, so the path goes to Registry.SetValue in this form.
         /// </summary>
         private const string m_Path_AutoRun = @"HKEY_CURRENT_USER\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run";
-        private const Double WINDOW_WIDTH_DEFAULT = 658;
-        private const Double WINDOW_HEIGHT_DEFAULT = 378;
+        public const Double WINDOW_WIDTH_DEFAULT = 658;
+        public const Double WINDOW_HEIGHT_DEFAULT = 378;
 
 
 
@@ -285,8 +285,7 @@ namespace LanneNor
         {
             get
             {
-                string value = CRegistry.GetRegStr(m_Path_Root, "UpdateXMLURL");
-                return value;
+                return GetRegStr(m_Path_Root, "UpdateXMLURL");
             }
         }
 
@@ -294,8 +293,7 @@ namespace LanneNor
         {
             get
             {
-                string value = CRegistry.GetRegStr(m_Path_Root, "UpdateExeName");
-                return value;
+                return GetRegStr(m_Path_Root, "UpdateExeName");
             }
         }
 
@@ -376,8 +374,7 @@ namespace LanneNor
         {
             get
             {
-                string value = CRegistry.GetRegStr(m_Path_Root, "ChannelXMLURL");
-                return value;
+                return GetRegStr(m_Path_Root, "ChannelXMLURL");
             }
         }
 

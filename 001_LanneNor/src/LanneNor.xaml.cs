@@ -149,8 +149,7 @@ namespace LanneNor
             }
             else
             {//채널목록 XML 읽기
-                CChannelMng cch = CChannelMng.Instance;
-                cch.LoadChannelXML();
+                CChannelMng.Instance.LoadChannelXML();
                 LiveCtrlGroup.InitDicChannel();
                 ctrlMediaList.InitListViewState(LISTVIEW_STATE.LS_FILE);
                 ListViewState = LISTVIEW_STATE.LS_FILE;
@@ -193,8 +192,7 @@ namespace LanneNor
             this.IsEnabled = true;
             m_uchDlg.Visibility = Visibility.Hidden;
 
-            CChannelMng cch = CChannelMng.Instance;
-            cch.LoadChannelXML();
+            CChannelMng.Instance.LoadChannelXML();
             LiveCtrlGroup.InitDicChannel();
             ctrlMediaList.InitListViewState(LISTVIEW_STATE.LS_LIVE);
         }
@@ -400,9 +398,9 @@ namespace LanneNor
 
             #region 채널재생 목록 조정
             m_TrayIcon.OpenList.Enabled = IsShowctrlMediaList;
-            // A column width of exactly 3 (MIN_MEDIALIST_WIDTH) means the list is collapsed, so
-            // the menu offers to open it.
-            if (gcdMediaList.ActualWidth == 3)
+            // A column width of exactly MIN_MEDIALIST_WIDTH means the list is collapsed, so the
+            // menu offers to open it.
+            if (gcdMediaList.ActualWidth == MIN_MEDIALIST_WIDTH)
                 m_TrayIcon.OpenList.Text = "리스트 열기(&L, Q)";
             else
                 m_TrayIcon.OpenList.Text = "리스트 닫기(&L, Q)";
@@ -421,8 +419,8 @@ namespace LanneNor
         /// </summary>
         private void InitWindowPosSize()
         {
-            this.Width = 658;
-            this.Height = 378;
+            this.Width = CRegistry.WINDOW_WIDTH_DEFAULT;
+            this.Height = CRegistry.WINDOW_HEIGHT_DEFAULT;
             this.Left = SystemParameters.WorkArea.Left + SystemParameters.WorkArea.Width / 2 - this.Width/2;
             this.Top = SystemParameters.WorkArea.Top + SystemParameters.WorkArea.Height / 2 - this.Height / 2;
         }
@@ -2157,9 +2155,8 @@ namespace LanneNor
 
             #region 채널재생 목록 조정
             miShowListCtrl.IsEnabled = IsShowctrlMediaList;
-            // Same collapsed-width test as the tray menu. It must match MIN_MEDIALIST_WIDTH for
-            // the label to be correct.
-            if (gcdMediaList.ActualWidth == 3)
+            // Same collapsed-width test as the tray menu.
+            if (gcdMediaList.ActualWidth == MIN_MEDIALIST_WIDTH)
                 miShowListCtrl.Header = "리스트 열기(_L, Q)";
             else
                 miShowListCtrl.Header = "리스트 닫기(_L, Q)";
@@ -2335,7 +2332,7 @@ namespace LanneNor
             else
             {
                 // Base size, as at startup.
-                SettingCenterChangeSize(658, 378);
+                SettingCenterChangeSize(CRegistry.WINDOW_WIDTH_DEFAULT, CRegistry.WINDOW_HEIGHT_DEFAULT);
             }
         }
 
